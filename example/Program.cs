@@ -65,16 +65,19 @@ public static class Host
                 Frame();
                 break;
             case "click":
-                Named(name).FirstOrDefault(g => g.activeInHierarchy)?.SendMessage("OnMouseDown");
+                Frame(() => Named(name).FirstOrDefault(g => g.activeInHierarchy)?.SendMessage("OnMouseDown"));
                 break;
             case "press":
                 name = string.Join(" ", words.Skip(1).SkipLast(1));
-                foreach (GameObject target in Named(name).Concat(GameObject.FindObjectsOfType<Text>().Where(t => t.text == name).Select(t => t.gameObject)).ToList())
-                    target.BroadcastMessage(words.Last());
+                Frame(() =>
+                {
+                    foreach (GameObject target in Named(name).Concat(GameObject.FindObjectsOfType<Text>().Where(t => t.text == name).Select(t => t.gameObject)).ToList())
+                        target.BroadcastMessage(words.Last());
+                });
                 break;
             case "open":
             case "close":
-                Named(name).FirstOrDefault()?.SetActive(words[0] == "open");
+                Frame(() => Named(name).FirstOrDefault()?.SetActive(words[0] == "open"));
                 break;
             case "look":
                 return string.Join("\n", new[] { "Person", "Building", "Road", "Lab", "Hospital" }.SelectMany(GameObject.FindGameObjectsWithTag).Select(Describe));
@@ -82,9 +85,12 @@ public static class Host
         return "";
     }
 
-    public static void Frame()
+    /// <summary>
+    /// Plays one frame; a click or a button press happens in it, after Start, as in Unity.
+    /// </summary>
+    public static void Frame(Action inputEvents = null)
     {
-        EngineLoop.Frame(0.02f);
+        EngineLoop.Frame(0.02f, inputEvents);
     }
 
     /// <summary>

@@ -23,10 +23,11 @@ namespace UnityEngine
         static float fixedTime;
 
         /// <summary>
-        /// One frame: Start for scripts that have not started, FixedUpdate for each 0.02 s of
-        /// scaled time, Update, then the coroutines whose wait is over.
+        /// One frame: Start for scripts that have not started, the host's input events (a click,
+        /// a button), FixedUpdate for each 0.02 s of scaled time, Update, then the coroutines whose
+        /// wait is over.
         /// </summary>
-        public static void Frame(float unscaledDeltaTime)
+        public static void Frame(float unscaledDeltaTime, Action inputEvents = null)
         {
             Time.deltaTime = unscaledDeltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -39,6 +40,7 @@ namespace UnityEngine
                     Call(script, "Start");
                 }
             }
+            inputEvents?.Invoke();
             for (fixedTime += Time.deltaTime; fixedTime >= fixedDeltaTime; fixedTime -= fixedDeltaTime)
                 Each("FixedUpdate");
             Each("Update");
