@@ -161,10 +161,10 @@ public class Events : MonoBehaviour
             GameObject[] destinies = GameObject.FindGameObjectsWithTag("Destiny");
 
             // Spawns a third of the current population. Random.Range with ints excludes the
-            // maximum, so the last destiny is never chosen.
+            // maximum, so any destiny can be chosen.
             for (int i = 0; i < gameManager.GetComponent<GameManager>().population.Length / 3; i++)
             {
-                int randomIndex = Random.Range(0, destinies.Length - 1);
+                int randomIndex = Random.Range(0, destinies.Length);
                 // Assumes the person prefab has at least 6 children.
                 GameObject p = Instantiate(person.transform.GetChild(Random.Range(0,6)).gameObject, destinies[randomIndex].transform.position, Quaternion.identity);
                 p.name = "new person" + i;

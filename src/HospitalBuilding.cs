@@ -40,6 +40,22 @@ public class HospitalBuilding : MonoBehaviour
         }
     }
 
+    // Drops each picked-up person at the door, on the way in.
+    void OnMouseDown()
+    {
+        foreach (GameObject person in GameObject.FindGameObjectsWithTag("Person"))
+        {
+            PersonController personController = person.GetComponent<PersonController>();
+            if (personController.selected)
+            {
+                personController.selected = false;
+                person.transform.position = doorPosition;
+                personController.targetPos = doorPosition;
+                personController.goingToHospital = true;
+            }
+        }
+    }
+
     public void addPatient(GameObject patient)
     {
         patients.Add(patient);

@@ -27,6 +27,21 @@ public class LabBuilding : MonoBehaviour
         }
     }
 
+    // Drops each picked-up scientist at the door, on the way in.
+    void OnMouseDown()
+    {
+        foreach (GameObject person in GameObject.FindGameObjectsWithTag("Person"))
+        {
+            PersonController personController = person.GetComponent<PersonController>();
+            if (personController.selected && personController.isScientist)
+            {
+                personController.selected = false;
+                person.transform.position = doorPosition;
+                person.GetComponent<Scientist>().goingToLab = true;
+            }
+        }
+    }
+
     public void PushScientist()
     {
         nScientists++;

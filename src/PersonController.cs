@@ -192,6 +192,12 @@ public class PersonController : MonoBehaviour
         }
     }
 
+    // Clicking a person picks them up; clicking the lab or the hospital then drops them there.
+    void OnMouseDown()
+    {
+        selected = true;
+    }
+
     /// <summary>
     /// Coroutine: the patient comes back through LeftHospital after 5 seconds of game time, so a
     /// timeScale of 0 delays it.

@@ -30,7 +30,7 @@ public class Scientist : PersonController
         
         if (goingToLab == true)
         {
-            targetPos = Lab.GetComponent<LabBuilding>().doorPosition;
+            personController.targetPos = Lab.GetComponent<LabBuilding>().doorPosition;
             if (personController.arrived)
             {
                 // This guard keeps the scientist from being added to the lab log more than once.
