@@ -117,6 +117,6 @@ public static class Host
         string open = string.Join(", ", Enumerable.Range(0, canvas.childCount).Select(canvas.GetChild).Where(c => c.gameObject.activeSelf).Select(c => c.name));
         return $"time {Time.timeSinceLevelLoad:F2} money {gameManager.totalMoney} profit {gameManager.profit} science {gameManager.totalScience} HP {gameManager.totalHP} cure {gameManager.cure}/{gameManager.goal}"
             + $" people {gameManager.population.Length} infected {gameManager.infected} lab {GameObject.FindGameObjectWithTag("Lab").GetComponent<LabBuilding>().nScientists} patients {hospital.nPatients} doctors {hospital.nDoctors}"
-            + $" timeScale {Time.timeScale} camera {camera.transform.position} size {camera.orthographicSize} open [{string.Join(", ", open)}]";
+            + $" timeScale {Time.timeScale} camera {camera.transform.position} size {camera.orthographicSize} open [{open}]";
     }
 }
