@@ -39,8 +39,10 @@ public static class Level
         GameObject labMenu = Panel("LabMenu", canvas, "LabMenu");
         GameObject hospitalMenu = Panel("HospitalMenu", canvas, "HospitalMenu");
         GameObject perksMenu = Panel("PerksMenu", canvas);
-        GameObject pauseMenu = Panel("PauseMenu", canvas);
-        pauseMenu.AddComponent<PauseMenu>().gameManager = gameManagerObject;
+        GameObject pauseMenu = Make("PauseMenu");
+        PauseMenu pauseMenuScript = pauseMenu.AddComponent<PauseMenu>();
+        pauseMenuScript.gameManager = gameManagerObject;
+        pauseMenuScript.pauseMenuUI = Panel("PauseMenuUI", canvas);
         GameObject cureButton = Label("CureButton", labMenu, "Cure");
         Tick tick = cureButton.AddComponent<Tick>();
         tick.seconds = 10;

@@ -43,7 +43,7 @@ public class Events : MonoBehaviour
     {
         // Events wait 7 seconds after the level loads and are never checked while another event
         // canvas is open or the game is paused.
-        if (!pauseMenu.active && !AnyEventActive() && Time.timeSinceLevelLoad >= 7.0f)
+        if (!pauseMenu.GetComponent<PauseMenu>().isPaused && !AnyEventActive() && Time.timeSinceLevelLoad >= 7.0f)
         {
             // Each event has a flag that is never reset, so each one fires at most once per level.
             if (!moneyEvent)

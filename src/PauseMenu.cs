@@ -5,6 +5,8 @@ public class PauseMenu : MonoBehaviour
 {
     public bool isPaused;
     public GameObject gameManager;
+    // The menu that is shown; this object stays active so that Update keeps reading Escape.
+    public GameObject pauseMenuUI;
     public float timeScale = 1f;
 
     void Update()
@@ -20,7 +22,7 @@ public class PauseMenu : MonoBehaviour
     
     public void Resume()
     {
-        gameObject.SetActive(false);
+        pauseMenuUI.SetActive(false);
         // Restores the speed saved by Pause, or a value that Tutorial set directly.
         Time.timeScale = timeScale;
         isPaused = false;
@@ -34,7 +36,7 @@ public class PauseMenu : MonoBehaviour
             timeScale = Time.timeScale;
         }
         Time.timeScale = 0f;
-        gameObject.SetActive(true);
+        pauseMenuUI.SetActive(true);
         isPaused = true;
     }
 

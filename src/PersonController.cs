@@ -89,12 +89,14 @@ public class PersonController : MonoBehaviour
         
         inRadiusOfInfection = false;
         // The path is recomputed every frame because both the person and the target move.
+        // The grid is shared, so a search that finds no route must not leave another person's path.
+        grid.path = null;
         pathFinder.FindPath(transform.position, targetPos);
         grid = pathFinder.grid;
         path = grid.path;
-        // A path of 0 or 1 nodes means the person is standing on the target node, so they count as
-        // arrived and a new random building is picked.
-        if (path != null && path.Count <= 1)
+        // An empty path means the person is standing on the target node, so they count as arrived
+        // and a new random building is picked.
+        if (path != null && path.Count == 0)
         {
             arrived = true;
             moving = false;
@@ -104,8 +106,8 @@ public class PersonController : MonoBehaviour
         else if (path != null)
         {
             arrived = false;
-            // path[0] is the node the person is on, so the next step is path[1].
-            Move(path[1].worldPos);
+            // The path leaves out the node the person is on, so the next step is path[0].
+            Move(path[0].worldPos);
         }
 
         // Infection is a meter: above 100 the person becomes infected, and in this code nothing
@@ -182,9 +184,8 @@ public class PersonController : MonoBehaviour
                     this.gameObject.transform.position = new Vector3(100, 100, 100);
                     return;
                 }
-                // If the hospital is full the trip is cancelled; otherwise goingToHospital stays
-                // set and the check runs again on every arrival.
-                if ((!isScientist && Hospital.GetComponent<HospitalBuilding>().nPatients >= Hospital.GetComponent<HospitalBuilding>().capacity) || (isScientist && Hospital.GetComponent<HospitalBuilding>().nDoctors >= 3))
+                // If there is no room for a patient or a doctor the trip is cancelled.
+                if ((infected && Hospital.GetComponent<HospitalBuilding>().nPatients >= Hospital.GetComponent<HospitalBuilding>().capacity) || (isScientist && Hospital.GetComponent<HospitalBuilding>().nDoctors >= 3))
                 {
                     goingToHospital = false;
                 }

@@ -21,6 +21,11 @@ public class Tick : MonoBehaviour
 
     public void cure()
     {
+        // A second press while counting would start a second countdown on the same seconds.
+        if (curing == true)
+        {
+            return;
+        }
         curing = true;
         StartCoroutine(tickclock());
     }

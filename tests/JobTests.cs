@@ -23,16 +23,26 @@ public class JobTests : Play
     public void ScientistsWalkAroundTheHousesToADestiny()
     {
         Transform scientist = Find("Scientist 1").transform;
+        PersonController walker = Get<PersonController>("Scientist 1");
         Vector3 east = Find("Destiny East").transform.position;
         Vector3[] houses = { Find("House 1").transform.position, Find("House 2").transform.position };
-        Get<PersonController>("Scientist 1").targetPos = east;
-        for (int frame = 0; frame < 4000 && (scientist.position - east).magnitude > 1.5f; frame++)
+        walker.targetPos = east;
+        // No route leads into a house, so this one has no path and must not take the walker's.
+        Transform stuck = Find("Scientist 2").transform;
+        Vector3 start = stuck.position;
+        Get<PersonController>("Scientist 2").targetPos = houses[1];
+        for (int frame = 0; frame < 4000; frame++)
         {
             Host.Frame();
             // The straight way runs through the middle of both houses.
             Assert.DoesNotContain(houses, h => System.Math.Abs(scientist.position.x - h.x) < 1 && System.Math.Abs(scientist.position.z - h.z) < 1);
+            if (walker.arrived)
+                break;
         }
-        Assert.True((scientist.position - east).magnitude <= 1.5f);
+        // Arrived on the destiny's own cell, not one step short of it.
+        Assert.True(walker.arrived);
+        Assert.True((scientist.position - east).magnitude < 0.5f);
+        Assert.Equal(start, stuck.position);
     }
 
     [Fact]
@@ -232,14 +242,18 @@ public class JobTests : Play
     {
         Run("press PauseMenu Pause");
         Assert.Equal(0, Time.timeScale);
-        Assert.True(Find("PauseMenu").activeSelf);
+        Assert.True(Find("PauseMenuUI").activeSelf);
         float time = Time.timeSinceLevelLoad;
         Run("wait 1");
         Assert.Equal(time, Time.timeSinceLevelLoad);
         Run("key Escape");
         Assert.Equal(1, Time.timeScale);
-        Assert.False(Find("PauseMenu").activeSelf);
-        Run("press PauseMenu Pause", "press PauseMenu Resume");
+        Assert.False(Find("PauseMenuUI").activeSelf);
+        // Escape pauses again after a resume.
+        Run("key Escape");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Find("PauseMenuUI").activeSelf);
+        Run("press PauseMenu Resume");
         Assert.Equal(1, Time.timeScale);
         Manager.totalMoney = 5000;
         Run("wait 1", "press PauseMenu Restart");
