@@ -105,12 +105,12 @@ public class PathFinding : MonoBehaviour
     void CreatePath(Node startNode, Node endNode)
     {
         List<Node> path = new List<Node>();
-        Node currenNode = endNode;
+        Node currentNode = endNode;
 
-        while (currenNode != startNode)
+        while (currentNode != startNode)
         {
-            path.Add(currenNode);
-            currenNode = currenNode.parentNode;
+            path.Add(currentNode);
+            currentNode = currentNode.parentNode;
         }
         // Reversed so the list runs from the first step to the end node.
         path.Reverse();
