@@ -9,13 +9,13 @@ public class TextLogControl : MonoBehaviour
 
     public void Start()
     {
-        occupationText = new System.Collections.Generic.List<GameObject>();
+        occupationText = new List<GameObject>();
     }
     public void LogText(string newTextString, Color newColor)
     {
        // Each entry is a clone of the template, which should itself stay inactive; SetActive(true)
        // shows only the clone.
-       GameObject newText = GameObject.Instantiate(textTemplate) as GameObject;
+       GameObject newText = GameObject.Instantiate(textTemplate);
        newText.SetActive(true);
        newText.GetComponent<TextLogItem>().SetText(newTextString, newColor);
        
