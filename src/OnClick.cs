@@ -29,7 +29,7 @@ public class OnClick : MonoBehaviour
                 if (sci.layer == 9)
                 {
                     runLog.scientistsInLab.Remove(sci);
-                    runLog.GetComponent<RunLog>().Lab.GetComponent<LabBuilding>().PopScientist(sci);
+                    runLog.Lab.GetComponent<LabBuilding>().PopScientist(sci);
                     // The parent of this object is the whole log entry, so destroying it removes
                     // the name from the lab log.
                     Destroy(transform.parent.gameObject);
