@@ -213,7 +213,7 @@ public class Events : MonoBehaviour
                 }
             }
         }
-        // This runs on the same step the flag is set. After that, the check at 669 is skipped
+        // This runs on the same step the flag is set. After that, FixedUpdate skips this check
         // because partyEvent is true.
         if (partyEvent)
         {
