@@ -31,14 +31,14 @@ public class Economy : MonoBehaviour
     {
         // This counts the whole population, including infected people. The infected are subtracted
         // below.
-        int healthy = gameManager.GetComponent<GameManager>().population.Length;
+        int population = gameManager.GetComponent<GameManager>().population.Length;
         int infected = gameManager.GetComponent<GameManager>().infected;
 
-        if (healthy > 0)
+        if (population > 0)
         {
             // Runs every FixedUpdate, so with the default 0.02 s step, 10 net people at worth 2
             // with upkeep 5 add (20 - 5) * 50 = 750 a second.
-            GenerateMoney (healthy - infected);
+            GenerateMoney (population - infected);
         }
     }
 
